@@ -547,7 +547,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 	}
 
 	//startからendまでの数字でnot以外をランダムで取得する
-	public int GetRandomRange(int start, int end, int not)
+	public int GetRandomRange(int start, int end, int not = 0)
 	{
 		int rnd = start;
 		if (start <= not && not <= end)

@@ -4,7 +4,7 @@ using System.Collections; using UnityEngine; using UnityEngine.UI; using System.
         // The stored choice is written 0.8 s later on every call, whether select is true or false.
         StartCoroutine(setDB(chara_no));
         if (select == true) { effect_select.SetActive(true); image_star.SetActive(true);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SEList.SE_UI_DECIDE);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         } else { effect_select.SetActive(false);image_star.SetActive(false); } }
     private IEnumerator setDB(int val){ yield return new WaitForSeconds(0.8f); SingletonMonoBehaviour<DataBaseManager>.Instance.setData("NO", val); }
     public int getCharaNo() { return chara_no; }

@@ -55,7 +55,7 @@ public class TextManager : SingletonMonoBehaviour<TextManager>
 	/// <param name="time">移動時間.</param>
 	/// <param name="del_time">削除時間.</param>
 	/// <param name="out_line">アウトライン表示.</param>
-	public void setText(Vector2 pos, string jap_text, int font_size, Color color, float time,float del_time,float delay_time, bool out_line, eTextType type){
+	public void setText(Vector2 pos, string jap_text, int font_size, Color color, float time,float del_time,float delay_time, bool out_line, eTextType type = eTextType.TYPE_UP){
 
 		GameObject text = SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/Text",pos,del_time);
 
