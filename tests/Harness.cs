@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -52,5 +53,39 @@ public abstract class Harness : IDisposable
 
 	protected static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 
-	protected static string Shown(string name) { return Engine.Show().FirstOrDefault(l => l.StartsWith(name + " ")); }
+	protected static string Shown(string name) { return Engine.Show().FirstOrDefault(l => l.TrimStart().StartsWith(name + " ")); }
+
+	protected static float Bar() { return GameObject.Find("ImageBar").GetComponent<RectTransform>().sizeDelta.x; }
+
+	static readonly string[] hands = { "ImageGu", "ImageTyoki", "ImagePa" };
+	static readonly string[] enemies = { "enemy_gu", "enemy_tyoki", "enemy_pa", "enemy_omikuji" };
+
+	/// <summary>The front enemy as the screen shows it: 0 to 2 a hand, 3 a gift, 4 a character.</summary>
+	protected static int Front()
+	{
+		string sprite = Engine.Show().Select(l => Regex.Match(l, @"^\s*Enemy\(Clone\) \(0, (-?[\d.]+)\) sprite=(\S+)"))
+			.Where(m => m.Success).OrderBy(m => float.Parse(m.Groups[1].Value)).First().Groups[2].Value;
+		int type = Array.IndexOf(enemies, sprite);
+		return type < 0 ? 4 : type;
+	}
+
+	/// <summary>The hand that hits a hand enemy in the mode the round asks for (勝って, あいこ, 負けて).</summary>
+	protected static int Hitting(int enemy)
+	{
+		int mode = Array.IndexOf(new[] { "勝って", "あいこ", "負けて" }, Text("TextMode"));
+		return mode == 0 ? (enemy + 2) % 3 : mode == 1 ? enemy : (enemy + 1) % 3;
+	}
+
+	protected static void TapHand(int hand, float seconds = 0.4f)
+	{
+		Engine.Tap(hands[hand]);
+		Engine.Frame();
+		Engine.Wait(seconds);
+	}
+
+	protected static void HitFront()
+	{
+		int enemy = Front();
+		TapHand(enemy >= 3 ? 0 : Hitting(enemy));
+	}
 }
