@@ -53,8 +53,6 @@ public class PrefabPoolManager : SingletonMonoBehaviour<PrefabPoolManager>
 	//解放
 	public void ReleasePrefab(GameObject ins)
 	{
-		if (ins == null) { return; }
-
 		ins.SetActive(false);
 
 		string path = path_list[ins];
