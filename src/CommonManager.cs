@@ -424,10 +424,10 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 	public void MoveRightToLeft(GameObject obj, float time, float delay = 0f)
 	{
 		//右から移動
-		CommonManager.Instance.MoveToX(obj, 0f, time / 3f, 0f);
+		CommonManager.Instance.MoveToX(obj, 0f, time / 3f, delay);
 
 		//元の位置に
-		CommonManager.Instance.MoveToX(obj, -1080f, time / 3f, time * 2 / 3);
+		CommonManager.Instance.MoveToX(obj, -1080f, time / 3f, delay + time * 2 / 3);
 
 	}
 

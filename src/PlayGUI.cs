@@ -289,9 +289,9 @@ public class PlayGUI : MonoBehaviour
 
         if((int)level_val < (int)level_new)
         {
-            // This shows level_new as a float, so it can read "Lv.4.2" rather than the truncated
-            // value Init displays.
-            text_level.text = "Lv." + level_new.ToString();
+            // The whole level, as Init shows it; level feeds the stage and end bonuses.
+            level = (int)level_new;
+            text_level.text = "Lv." + level.ToString();
             SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(6);
 
             // The jump and voice play only when enemies remain. jump_time limits the jump to once
@@ -693,6 +693,7 @@ public class PlayGUI : MonoBehaviour
             
                 //次回ステージ延長加算
                 score_limit_time += 100;
+                score_time = score_limit_time;
 
             }
             else

@@ -487,8 +487,9 @@ public class ResultGUI : MonoBehaviour {
 			}
 		}
 		
-		// The Z key starts the same draw as the gift button, guarded by the same 2.5 second check.
-		if (Input.GetKey (KeyCode.Z)) {
+		// The Z key starts the same draw as the gift button while that button is shown, guarded by
+		// the same 2.5 second check.
+		if (Input.GetKey (KeyCode.Z) && button_present != null && button_present.activeSelf) {
 			OnPresent ();
 		}
 	}

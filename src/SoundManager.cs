@@ -113,6 +113,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		//BGMの読み込み
 		BGM[TYPE_BGM_PLAY] = Resources.Load("Sound/bgm_play") as AudioClip;
 		BGM[TYPE_BGM_TITLE] = Resources.Load("Sound/bgm_title") as AudioClip;
+		BGM[TYPE_BGM_TUTORIAL] = Resources.Load("Sound/bgm_tutorial") as AudioClip;
 		BGM[TYPE_BGM_RESULT] = Resources.Load("Sound/bgm_result") as AudioClip;
 
 		//SEの読み込み

@@ -7,9 +7,10 @@ namespace Kayac.Lobi.SDK
 		 */
 		public static void PresentRanking() {
 			// Android向けのランキング表示処理を呼び出す。
-			AndroidJavaClass clazz = new AndroidJavaClass("com.kayac.lobi.sdk.ranking.unity.LobiRankingBridge");
-			// Calls the Java bridge statically; AndroidJavaClass works only in an Android player.
-			clazz.CallStatic("presentRanking");
+			using (AndroidJavaClass clazz = new AndroidJavaClass("com.kayac.lobi.sdk.ranking.unity.LobiRankingBridge")) {
+				// Calls the Java bridge statically; AndroidJavaClass works only in an Android player.
+				clazz.CallStatic("presentRanking");
+			}
 		}
 	
 	}
