@@ -105,22 +105,22 @@ public class CollectGUI : MonoBehaviour {
 
 		//リスト初期化
 		no_list.Clear ();
-		GameObject p = null;
+		GameObject ins = null;
 
 		// プレハブをセットする
 		for(int cnt=0; cnt <= MAX_CHARA; cnt++) {
 			// インスタンス
-			p = Instantiate(charactor_prefab);
+			ins = Instantiate(charactor_prefab);
 			// The name is the number plus one, so number 0 becomes "Charactor1". OnSelect finds
 			// cells by this name, so the two must stay in step.
-			p.name = "Charactor" + (cnt + 1);
+			ins.name = "Charactor" + (cnt + 1);
 			// With worldPositionStays false the prefab keeps its local layout values under
 			// Content.
-			p.GetComponent<RectTransform>().SetParent(content.transform, false);
+			ins.GetComponent<RectTransform>().SetParent(content.transform, false);
 			
 			// setNo returning true marks the cell as unlocked. The loops run upward, which keeps
 			// no_list ascending for OnNext and OnPrev.
-			if (p.GetComponent<PlayerScript>().setNo(cnt)) {
+			if (ins.GetComponent<PlayerScript>().setNo(cnt)) {
 				no_list.Add(cnt);
 			}
 		}
@@ -128,11 +128,11 @@ public class CollectGUI : MonoBehaviour {
 		//　空しておく
 		for(int cnt = MAX_CHARA+1; cnt <= MAX_CHARA+MAX_RARE; cnt++) {
 			// インスタンス
-			p = Instantiate(charactor_prefab);
-			p.name = "Charactor" + (cnt + 1);
-			p.GetComponent<RectTransform>().SetParent(content.transform, false);
+			ins = Instantiate(charactor_prefab);
+			ins.name = "Charactor" + (cnt + 1);
+			ins.GetComponent<RectTransform>().SetParent(content.transform, false);
 			
-			if (p.GetComponent<PlayerScript>().setNo(cnt)) {
+			if (ins.GetComponent<PlayerScript>().setNo(cnt)) {
 				no_list.Add(cnt);
 			}
 		}

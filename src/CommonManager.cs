@@ -30,7 +30,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 
 	private List<string> name_list = new List<string>();
 
-	private float is_button = 0f;
+	private float button_time = 0f;
 
 	//キャラのリスト	
 	private List<KeyValuePair<int, int>> chara_list = new List<KeyValuePair<int, int>>();
@@ -248,7 +248,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 		name_list.Add("ゆっくりれいむ");
 		name_list.Add("ゆっくりまりさ");
 
-		is_button = 0f;
+		button_time = 0f;
 		
 
 		score = 0;
@@ -313,12 +313,12 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 	//ボタンチェック
 	public bool IsButton(float val = 0.0f)
 	{
-		if (is_button > 0)
+		if (button_time > 0)
 		{
 			return true;
 		}
 
-		is_button = val;
+		button_time = val;
 
 		return false;
 	}
@@ -326,7 +326,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 	//ボタンおし無効
 	public void NotButton()
 	{
-		is_button = 0f;
+		button_time = 0f;
 	}
 
 	//---フェード用関数
@@ -391,7 +391,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 	}
 
 	///<summary>Y方向に移動		</summary>
-	public void MoveToY(GameObject obj, float to_y, float time, float delay = 0f, bool liner = false)
+	public void MoveToY(GameObject obj, float to_y, float time, float delay = 0f, bool linear = false)
 	{
 		Hashtable hash_table = new Hashtable();
 
@@ -401,7 +401,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 
 		if (delay != 0f) { hash_table.Add("delay", delay); }
 
-		if (liner) { hash_table.Add("EaseType", iTween.EaseType.linear); }
+		if (linear) { hash_table.Add("EaseType", iTween.EaseType.linear); }
 
 		iTween.MoveTo(obj, hash_table);
 	}
@@ -519,10 +519,10 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 		iTween.ScaleTo(obj, iTween.Hash("x", val, "y", val, "time", 0.6f,"isLocal", true, "LoopType", iTween.LoopType.pingPong));
 	}
 
-	public void RotateLoop(GameObject obj, bool re = false)
+	public void RotateLoop(GameObject obj, bool reverse = false)
 	{
 		//スタート
-		if (re)
+		if (reverse)
 		{
 			obj.transform.localRotation = Quaternion.Euler(0f, 0f, 4f);
 			iTween.RotateTo(obj, iTween.Hash("z", -4, "time", 2f, "isLocal", true, "EaseType", iTween.EaseType.linear, "LoopType", iTween.LoopType.pingPong));
@@ -648,13 +648,13 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 
 	void Update()
 	{
-		if (is_button > 0)
+		if (button_time > 0)
 		{
-			is_button -= Time.deltaTime;
+			button_time -= Time.deltaTime;
 
-			if (is_button < 0f)
+			if (button_time < 0f)
 			{
-				is_button = 0f;
+				button_time = 0f;
 			}
 		}
 		else
@@ -662,7 +662,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 			if (Input.GetKey(KeyCode.Escape))
 			{
 				if (Application.loadedLevelName == "title") { return; }
-				is_button = 1f;
+				button_time = 1f;
 				FadeManager.Instance.LoadLevel("title", 0.2f);
 			}
 

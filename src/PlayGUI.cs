@@ -41,8 +41,8 @@ public class PlayGUI : MonoBehaviour
     private RectTransform transform_bar;
     private UnityEngine.UI.Image color_bar;
     private GameObject image_cutin;
-    private GameObject image_jan;
-    private GameObject image_ken;
+    private GameObject text_jan;
+    private GameObject text_ken;
 
     private GameObject image_name;
     private GameObject image_present;
@@ -216,8 +216,8 @@ public class PlayGUI : MonoBehaviour
         image_cutin = GameObject.Find("ImageCutin");
         image_cutin.transform.FindChild("Image").GetComponent<UnityEngine.UI.Image>().sprite = image_chara.GetComponent<UnityEngine.UI.Image>().sprite;
 
-        image_jan = GameObject.Find("TextJan");
-        image_ken = GameObject.Find("TextKen");
+        text_jan = GameObject.Find("TextJan");
+        text_ken = GameObject.Find("TextKen");
 
         image_name = GameObject.Find("ImageName");
         image_name.SetActive(false);
@@ -324,8 +324,8 @@ public class PlayGUI : MonoBehaviour
     {
         StartCoroutine(CutIn());
 
-        SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(image_jan,0.0f,1.0f,0.5f,0.1f);
-        SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(image_ken,0.0f,1.0f,0.5f,0.7f);
+        SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(text_jan,0.0f,1.0f,0.5f,0.1f);
+        SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(text_ken,0.0f,1.0f,0.5f,0.7f);
         SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(1);
 
         yield return new WaitForSeconds(1.5f);
@@ -726,7 +726,7 @@ public class PlayGUI : MonoBehaviour
         //=================================================
         //ランキング送信
         //=================================================
-        SingletonMonoBehaviour<RankingManager>.Instance.SighUp(SingletonMonoBehaviour<DataBaseManager>.Instance.getString("NAME"));
+        SingletonMonoBehaviour<RankingManager>.Instance.SignUp(SingletonMonoBehaviour<DataBaseManager>.Instance.getString("NAME"));
 
         button_title.GetComponent<UnityEngine.UI.Button>().interactable = false;
         button_retry.GetComponent<UnityEngine.UI.Button>().interactable = false;

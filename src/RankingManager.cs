@@ -32,7 +32,7 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager>
 	}
 
 	//アカウント作成
-	public void SighUp(string name)
+	public void SignUp(string name)
 	{
 		if (account_id == 0)
 		{

@@ -3,12 +3,12 @@ using System;
 public static class TypeData {
 
     // 特定のキーがあるか
-    public static bool ContainsKey<T>(string tagetKey)
+    public static bool ContainsKey<T>(string targetKey)
     {
         // Names are compared with exact, case-sensitive string equality.
         foreach (T keyType in Enum.GetValues(typeof(T)))
         {
-            if (keyType.ToString() == tagetKey) { return true; }
+            if (keyType.ToString() == targetKey) { return true; }
         }
         return false;
     }
