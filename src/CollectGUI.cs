@@ -318,7 +318,7 @@ public class CollectGUI : MonoBehaviour {
 			SingletonMonoBehaviour<CommonManager>.Instance.setBarPercent(transform_bar, 470, 1.0f);
 		} else {
 			// 通常.
-			SingletonMonoBehaviour<CommonManager>.Instance.setBarPercent(transform_bar, 470, level - (float)((int)level));
+			SingletonMonoBehaviour<CommonManager>.Instance.setBarPercent(transform_bar, 470, level - (int)level);
 		}
 		
 		// 名前を取得する.
@@ -328,7 +328,7 @@ public class CollectGUI : MonoBehaviour {
 		image_chara.GetComponent<Image>().sprite = SingletonMonoBehaviour<CommonManager>.Instance.GetSprite(select_no);
 
 		//データベースに入っているキャラは星をつける
-		image_star.SetActive(database_no==select_no?true:false);
+		image_star.SetActive(database_no == select_no);
 		
 		// 次のキャラがあるかないか
 		NextEnable();

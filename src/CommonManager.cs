@@ -179,8 +179,8 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 		{
 			if (total_exp < exp_list[i])
 			{
-				if (level == 1) { level += (float)total_exp / (float)exp_list[i]; }
-				else { level += ((float)total_exp - (float)exp_list[i - 1]) / ((float)exp_list[i] - (float)exp_list[i - 1]); }
+				if (level == 1) { level += (float)total_exp / exp_list[i]; }
+				else { level += (float)(total_exp - exp_list[i - 1]) / (exp_list[i] - exp_list[i - 1]); }
 				break;
 			}
 			//レベル繰り上がり。
@@ -441,7 +441,7 @@ public class CommonManager : SingletonMonoBehaviour<CommonManager>
 
 		ins.GetComponent<Image>().sprite = obj.GetComponent<Image>().sprite;
 		SetXY(ins, obj.transform.localPosition.x, obj.transform.localPosition.y);
-		ins.transform.SetParent(obj.transform.root.transform, false);
+		ins.transform.SetParent(obj.transform.root, false);
 
 		ins.GetComponent<Image>().fillAmount = 0.5f;
 		ins.GetComponent<Image>().fillOrigin = (int)Image.OriginHorizontal.Right;

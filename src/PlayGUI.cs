@@ -781,8 +781,8 @@ public class PlayGUI : MonoBehaviour
                 break;
             }
 
-            iTween.MoveTo(enemy_list[i].gameObject, iTween.Hash("position", new Vector3(move_x,move_y,0), "time", 2f));
-            iTween.RotateTo(enemy_list[i].gameObject, iTween.Hash("z", 900, "time", 2f));
+            iTween.MoveTo(enemy_list[i], iTween.Hash("position", new Vector3(move_x,move_y,0), "time", 2f));
+            iTween.RotateTo(enemy_list[i], iTween.Hash("z", 900, "time", 2f));
         }
 
         yield return new WaitForSeconds(1.0f);

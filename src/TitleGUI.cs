@@ -57,7 +57,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
 
         SingletonMonoBehaviour<CommonManager>.Instance.Twitter(-1);
     }
@@ -68,7 +68,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
 
         SingletonMonoBehaviour<ImobileManager>.Instance.ShowWall();
 
@@ -80,7 +80,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
 
         SingletonMonoBehaviour<CommonManager>.Instance.Review();
 
@@ -92,7 +92,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
 
         SingletonMonoBehaviour<RankingManager>.Instance.ShowRanking();
 
@@ -108,7 +108,7 @@ public class TitleGUI : MonoBehaviour {
         // The start button waits 0.5 where most other buttons here wait 0.2.
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_start);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_START);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_START);
 
         int play_count = SingletonMonoBehaviour<DataBaseManager>.Instance.getData("PLAYCOUNT");
 
@@ -144,7 +144,7 @@ public class TitleGUI : MonoBehaviour {
 
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_collect);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
 
         StartCoroutine(Collect());
         
@@ -173,7 +173,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_option);
         // The title group slides to x = 1080 while the overlay darkens from 0 to 0.5 alpha.
         // OnTitle runs the same steps back and must stay the mirror of this.
@@ -195,7 +195,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_CLOSE);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_title);
         SingletonMonoBehaviour<CommonManager>.Instance.MoveToX(group_title, 0, 0.5f, 0);
         iTween.ValueTo(gameObject, iTween.Hash("from", 0.5f,
@@ -212,7 +212,7 @@ public class TitleGUI : MonoBehaviour {
         // anything else as on.
         if (val == 0)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_se_on);
             // The selected button is drawn at full alpha and the other at half alpha.
             button_se_on.GetComponent<Image>().color = new Color(1, 1, 1, 1);
@@ -236,7 +236,7 @@ public class TitleGUI : MonoBehaviour {
     {
         if (val == 0)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_bgm_on);
             button_bgm_on.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             button_bgm_off.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
@@ -247,7 +247,7 @@ public class TitleGUI : MonoBehaviour {
         }
         else
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_CLOSE);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_bgm_off);
             button_bgm_off.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             button_bgm_on.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
@@ -271,7 +271,7 @@ public class TitleGUI : MonoBehaviour {
 
         SingletonMonoBehaviour<DataBaseManager>.Instance.setData("NAME", name);
         SingletonMonoBehaviour<RankingManager>.Instance.ChangeName(name);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
     }
 
     //VOICEが押された
@@ -279,7 +279,7 @@ public class TitleGUI : MonoBehaviour {
     {
         if (val == 0)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_voice_on);
             button_voice_on.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             button_voice_off.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
@@ -288,7 +288,7 @@ public class TitleGUI : MonoBehaviour {
         }
         else
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_CLOSE);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_voice_off);
             button_voice_off.GetComponent<Image>().color = new Color(1, 1, 1, 1);
             button_voice_on.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
@@ -305,7 +305,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         SingletonMonoBehaviour<CommonManager>.Instance.Developer();
     }
 
@@ -325,7 +325,7 @@ public class TitleGUI : MonoBehaviour {
     //プレゼントを閉じる
     public void OnClosePresent()
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_CLOSE);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleDown(image_present, 0.1f, 0);
         // This restarts the start-button pulse that Init runs when no gift is waiting. Clearing
         // is_get lets touches on characters work again.
@@ -340,10 +340,10 @@ public class TitleGUI : MonoBehaviour {
         int today = Int32.Parse(DateTime.Now.ToString("yyyyMMdd"));
         SingletonMonoBehaviour<DataBaseManager>.Instance.setData("PLAYDATE", today);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_FON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_FON);
         SingletonMonoBehaviour<CommonManager>.Instance.MoveToY(button_present, -90, 0.5f, 0);
         yield return new WaitForSeconds(0.5f);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_SYAKA);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_SYAKA);
         SingletonMonoBehaviour<CommonManager>.Instance.OmikujiShake(button_present);
 
         //エフェクト
@@ -387,7 +387,7 @@ public class TitleGUI : MonoBehaviour {
         yield return new WaitForSeconds(0.2f);
 
         //画像を取得
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_GET);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_GET);
 
         image_present.SetActive(true);
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(image_present, 0, 1, 0.5f, 0);
@@ -399,15 +399,15 @@ public class TitleGUI : MonoBehaviour {
         if (level == -1)
         {
             text_new.text = "NEW!";
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_GET_NEW);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_GET_NEW);
             // A new character numbered 62 or above gets the GET4 voice; all others get GET3.
             if (62 <= get_no)
             {
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice((int)SoundManager.TYPE_VOICE_GEKIRARE_GET, 0.3f);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_GEKIRARE_GET, 0.3f);
             }
             else
             {
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice((int)SoundManager.TYPE_VOICE_CHARA_GET, 0.3f);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_CHARA_GET, 0.3f);
             }
         }
         else if (level < 10)
@@ -417,7 +417,7 @@ public class TitleGUI : MonoBehaviour {
 
             text_new.color = new Color(0.6f, 0.6f, 1f);
             text_new.text = "Lv." + ((int)level);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice((int)SoundManager.TYPE_VOICE_LEVELUP, 0.3f);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_LEVELUP, 0.3f);
 
             //エフェクト
             GameObject prefab2 = Resources.Load<GameObject>("Prefab/effect_levelup");
@@ -460,7 +460,7 @@ public class TitleGUI : MonoBehaviour {
         }
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_tutorial);
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_BUTTON);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         SingletonMonoBehaviour<CommonManager>.Instance.MoveToX(image_tutorial, 0, 0.5f, 0);
     }
 
@@ -471,7 +471,7 @@ public class TitleGUI : MonoBehaviour {
         {
             return;
         }
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_CLOSE);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
 
         SingletonMonoBehaviour<CommonManager>.Instance.MoveToX(image_tutorial, 1080, 0.5f, 0);
 
@@ -636,19 +636,19 @@ public class TitleGUI : MonoBehaviour {
         switch (rand)
         {
             case 0:
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice((int)SoundManager.TYPE_VOICE_TITLE);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_TITLE);
                 break;
             case 1:
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice((int)SoundManager.TYPE_VOICE_TITLE2);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_TITLE2);
                 break;
             case 2:
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice((int)SoundManager.TYPE_VOICE_TITLE3);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_TITLE3);
                 break;
         }
 
 
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM((int)SoundManager.TYPE_BGM_TITLE);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SoundManager.TYPE_BGM_TITLE);
     }
 
 
@@ -714,7 +714,7 @@ public class TitleGUI : MonoBehaviour {
                         return;
                     }
                     SingletonMonoBehaviour<CommonManager>.Instance.Jump(col.gameObject);
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE((int)SoundManager.TYPE_SE_GET);
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_GET);
 
 
                     GameObject prefab = Resources.Load<GameObject>("Prefab/effect_select");
