@@ -171,7 +171,7 @@ public class CollectGUI : MonoBehaviour {
 		if(SingletonMonoBehaviour<CommonManager>.Instance.IsButton(0.3f)) {return;}
 
 		// SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(9);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
 
 		// ボタン遷移
 		SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_title);
@@ -192,7 +192,7 @@ public class CollectGUI : MonoBehaviour {
 		if(SingletonMonoBehaviour<CommonManager>.Instance.IsButton(0.2f)) {return;}
 		
 		// SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(9);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
 		
 		//縮小
 		SingletonMonoBehaviour<CommonManager>.Instance.ScaleDown (chara_window, 0.1f, 0f);
@@ -259,7 +259,7 @@ public class CollectGUI : MonoBehaviour {
 	//次を表示.
 	public void OnNext() {
 		// SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(17);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON2);
 
 		// 拡大→縮小
 		SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_next);
@@ -285,7 +285,7 @@ public class CollectGUI : MonoBehaviour {
 		SingletonMonoBehaviour<CommonManager>.Instance.ScaleButton(button_prev);
 
 		// SE
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(17);
+		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON2);
 
 		//前のキャラ番号を見る
 		for(int i=no_list.Count-1; i>0; i--) {
@@ -387,7 +387,7 @@ public class CollectGUI : MonoBehaviour {
 								SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(target.gameObject, 0.8f, 1f, 0.2f, 0f);
 								
 								// SE
-								SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(10);
+								SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
 								
 								// キャラクターウィンドウを開く
 								chara_window.SetActive (true);

@@ -70,17 +70,17 @@ public class EnemyScript : MonoBehaviour
 			case 0:
 				//グー
 				if(type < 3){ CommonManager.Instance.MoveToXY(this.gameObject, 700f, 650f, 0.7f, 0f); }
-				SoundManager.Instance.PlaySE(0);
+				SoundManager.Instance.PlaySE(SoundManager.TYPE_SE_GU);
 				break;
 			case 1:
 				//きって
 				if(type < 3){ CommonManager.Instance.MoveCut(this.gameObject); }
-				SoundManager.Instance.PlaySE(1);
+				SoundManager.Instance.PlaySE(SoundManager.TYPE_SE_TYOKI);
 				break;
 			case 2:
 				//パー
 				if(type < 3){ CommonManager.Instance.MoveToXY(this.gameObject, -700f, 650f, 0.7f, 0f); }
-				SoundManager.Instance.PlaySE(2);
+				SoundManager.Instance.PlaySE(SoundManager.TYPE_SE_PA);
 				break;
 		}
 

@@ -80,7 +80,7 @@ public class PlayGUI : MonoBehaviour
         if(SingletonMonoBehaviour<CommonManager>.Instance.IsButton(0.2f))
             return;
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(10);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("play",0.2f);
     }
 
@@ -89,7 +89,7 @@ public class PlayGUI : MonoBehaviour
         if(SingletonMonoBehaviour<CommonManager>.Instance.IsButton(0.2f))
             return;
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(9);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
         SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("title",0.2f);
     }
 
@@ -111,8 +111,8 @@ public class PlayGUI : MonoBehaviour
 
             text_mode.text = "お休み";
             button_stop.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/play");
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(9);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(9);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CLOSE);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_OYASUMI);
         }
         else if(game_type == eGameType.TYPE_STOP)
         {
@@ -131,20 +131,20 @@ public class PlayGUI : MonoBehaviour
             {
             case 0:
                 text_mode.text = "勝って";
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(2);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_WIN);
                 break;
             case 1:
                 text_mode.text = "あいこ";
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(3);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_DRAW);
                 break;
             case 2:
                 text_mode.text = "負けて";
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(4);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_LOSE);
                 break;
             }
 
             button_stop.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/stop");
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(10);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         }
     }
 
@@ -153,7 +153,7 @@ public class PlayGUI : MonoBehaviour
         if(SingletonMonoBehaviour<CommonManager>.Instance.IsButton(0))
             return;
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(10);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BUTTON);
         SingletonMonoBehaviour<CommonManager>.Instance.InputOk();
     }
 
@@ -292,7 +292,7 @@ public class PlayGUI : MonoBehaviour
             // The whole level, as Init shows it; level feeds the stage and end bonuses.
             level = (int)level_new;
             text_level.text = "Lv." + level.ToString();
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(6);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_GET);
 
             // The jump and voice play only when enemies remain. jump_time limits the jump to once
             // per second.
@@ -304,7 +304,7 @@ public class PlayGUI : MonoBehaviour
                     jump_time = 1;
                 }
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(8);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_LEVELUP);
             }
 
             SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/effect_levelup", new Vector2(image_chara.transform.position.x,image_chara.transform.position.y + 0.5f),1.2f);
@@ -326,7 +326,7 @@ public class PlayGUI : MonoBehaviour
 
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(text_jan,0.0f,1.0f,0.5f,0.1f);
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(text_ken,0.0f,1.0f,0.5f,0.7f);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(1);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_JANKEN);
 
         yield return new WaitForSeconds(1.5f);
 
@@ -344,8 +344,8 @@ public class PlayGUI : MonoBehaviour
         score_time = score_limit_time;
         jump_time = 0;
         miss_time = 0;
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(0);
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(2);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(SoundManager.TYPE_BGM_PLAY);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_WIN);
 
         button_title.SetActive(true);
         button_retry.SetActive(true);
@@ -395,7 +395,7 @@ public class PlayGUI : MonoBehaviour
             i++;
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(21);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_COOL);
         SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/effect_cool", new Vector2(0,-3),2.0f);       
 
         Sort();
@@ -419,11 +419,11 @@ public class PlayGUI : MonoBehaviour
 
         if(present >= MAX_COUNT)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(6);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_GET);
         }
         else
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(18);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_OMIKUJI);
         }
     }
 
@@ -471,11 +471,11 @@ public class PlayGUI : MonoBehaviour
 
             SingletonMonoBehaviour<TextManager>.Instance.setText(new Vector2(score_x,score_y),type_str + val.ToString("0"),100,color,0.5f,0.8f,1.0f,true);
             StartCoroutine(ScoreCoroutine(val,type));
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(15);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_SCOREUP);
         }
         else if(type >= 1)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(19);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_CHARA_BONUS);
 
             for(int i = 1;i < (type+1);i++)
             {
@@ -486,7 +486,7 @@ public class PlayGUI : MonoBehaviour
         {
             SingletonMonoBehaviour<TextManager>.Instance.setText(new Vector2(score_x,score_y),"<size=50>Bonus</size>\n+" + val.ToString("0"),90,new Color(1f,0.6f,0.6f),0.5f,0.8f,1.0f,true,TextManager.eTextType.TYPE_UP2);
             StartCoroutine(ScoreCoroutine(val,type));
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(16);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_BONUS);
         }
 
         score_time = score_limit_time;
@@ -514,7 +514,7 @@ public class PlayGUI : MonoBehaviour
             Debug.Log("delay=" + delay);
 
             SingletonMonoBehaviour<TextManager>.Instance.setText(new Vector2(score_x,score_y),"<size=50>Bonus</size>\n" + val.ToString("0"),100,Color.yellow,0.5f,0.8f,1.0f,true);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(14);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_POWER);
         }
 
         // Bonus scores (type -1) are added to the total at once, but the display only updates
@@ -534,7 +534,7 @@ public class PlayGUI : MonoBehaviour
             score += val;
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(4);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_SCORE);
         SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(text_score.gameObject,0.5f,1f,0.2f);
         text_score.text = score.ToString();
     }
@@ -661,23 +661,23 @@ public class PlayGUI : MonoBehaviour
                     image_mode.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/comment_win");
                     text_mode.text = "勝って";
                     text_mode.color = new Color(0.8f, 0.4f, 0.4f);
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(2);
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_WIN);
                     break;
                 case 1:
                     image_mode.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/comment_draw");
                     text_mode.text = "あいこ";
                     text_mode.color = new Color(0.7f, 0.7f, 0f);
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(3);
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_DRAW);
                     break;
                 case 2:
                     image_mode.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/comment_lose");
                     text_mode.text = "負けて";
                     text_mode.color = new Color(0.3f, 0.6f, 0.3f);
-                    SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(4);
+                    SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_LOSE);
                     break;
                 }
 
-                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(3);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_SPEEDUP);
                 SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(image_mode,0.2f,1f,0.2f);
 
                 if(jump_time <= 0)
@@ -705,7 +705,7 @@ public class PlayGUI : MonoBehaviour
         }
         else
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(5);
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_MISS);
 
             // miss_time lets a miss cost gauge (450, more than half the bar) at most once per
             // second. It is cleared by the next hit.
@@ -745,7 +745,7 @@ public class PlayGUI : MonoBehaviour
         }
 
         game_type = eGameType.TYPE_CLEAR;
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(5);
+        SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_SOKOMADE);
         text_timeup.SetActive(true);
         SingletonMonoBehaviour<CommonManager>.Instance.MoveRightToLeft(text_timeup,3,0);
 

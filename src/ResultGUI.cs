@@ -41,7 +41,7 @@ public class ResultGUI : MonoBehaviour {
 			return;
 		}
 
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (10);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_BUTTON);
 
 		SingletonMonoBehaviour< ImobileManager >.Instance.ShowWall ();
 	}
@@ -53,7 +53,7 @@ public class ResultGUI : MonoBehaviour {
 			return;
 		}
 
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (10);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_BUTTON);
 		SingletonMonoBehaviour< CommonManager >.Instance.Review();
 	}
 
@@ -64,7 +64,7 @@ public class ResultGUI : MonoBehaviour {
 			return;
 		}
 
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (10);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_BUTTON);
 		SingletonMonoBehaviour< RankingManager >.Instance.ShowRanking();
 	}
 
@@ -75,7 +75,7 @@ public class ResultGUI : MonoBehaviour {
 			return;
 		}
 
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (10);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_BUTTON);
 		SingletonMonoBehaviour< FadeManager >.Instance.LoadLevel ("play", 0.2f);
 	}
 
@@ -86,7 +86,7 @@ public class ResultGUI : MonoBehaviour {
 			return;
 		}
 
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (9);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_CLOSE);
 		SingletonMonoBehaviour< FadeManager >.Instance.LoadLevel ("title", 0.2f);
 	}
 
@@ -123,7 +123,7 @@ public class ResultGUI : MonoBehaviour {
 		// animates up from the value at screen start.
 		iTween.ValueTo(gameObject, iTween.Hash("from", SingletonMonoBehaviour< CommonManager >.Instance.getPresent (), "to", present, "time", 0.2f, "onUpdate", "UpdatePresent"));
 		button_movie.SetActive (false);
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (7);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_PRESENT);
 	}
 
 	//ボタン：ツイートで確率アップ
@@ -141,7 +141,7 @@ public class ResultGUI : MonoBehaviour {
 
 		iTween.ValueTo(gameObject, iTween.Hash("from", SingletonMonoBehaviour< CommonManager >.Instance.getPresent (), "to", present, "time", 0.2f, "onUpdate", "UpdatePresent"));
 		button_twitter_plus.SetActive (false);
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (7);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_PRESENT);
 		SingletonMonoBehaviour< CommonManager >.Instance.Twitter (-1);
 	}
 
@@ -160,11 +160,11 @@ public class ResultGUI : MonoBehaviour {
 	/// gives 35 in 100, and present 10 or more always wins without a roll.
 	/// </summary>
 	IEnumerator Present(){
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (12);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_FON);
 		SingletonMonoBehaviour< CommonManager >.Instance.MoveToY (button_present, -90, 0.5f);
 		yield return new WaitForSeconds(0.5f);
 
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (11);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_SYAKA);
 		SingletonMonoBehaviour< CommonManager >.Instance.OmikujiShake (button_present);
 		Destroy(Instantiate (Resources.Load<GameObject>("Prefab/effect_omikuji")), 3);
 		yield return new WaitForSeconds(0.8f);
@@ -192,7 +192,7 @@ public class ResultGUI : MonoBehaviour {
 			}
 
 			yield return new WaitForSeconds(0.2f);
-			SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (6);
+			SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_GET);
 			image_present.SetActive (true);
 			SingletonMonoBehaviour< CommonManager >.Instance.ScaleFromTo (image_present, 0, 1, 0.5f);
 			SingletonMonoBehaviour< CommonManager >.Instance.ScaleLoop (text_new.gameObject, 1.1f);
@@ -201,18 +201,18 @@ public class ResultGUI : MonoBehaviour {
 			// new level after the local increment.
 			if (chara_level == -1){
 				text_new.text = "NEW!";
-				SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (13);
+				SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_GET_NEW);
 				
 				if(62 <= get_no){
-					SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(11, 0.3f);
+					SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(SoundManager.TYPE_VOICE_GEKIRARE_GET, 0.3f);
 				} else {
-					SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(10, 0.3f);
+					SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(SoundManager.TYPE_VOICE_CHARA_GET, 0.3f);
 				}
 			} else if (chara_level < 10){
 				chara_level++;
 				text_new.color = new Color(0.6f, 0.6f, 1);
 				text_new.text = "Lv." + ((int)chara_level).ToString();
-				SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(8, 0.3f);
+				SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(SoundManager.TYPE_VOICE_LEVELUP, 0.3f);
 				Destroy (Instantiate (Resources.Load<GameObject>("Prefab/effect_levelup"), new Vector2(image_present.transform.position.x, image_present.transform.position.y), Quaternion.identity), 1.2f);
 			} else {
 				text_new.color = new Color(0.6f, 0.6f, 1);
@@ -226,15 +226,15 @@ public class ResultGUI : MonoBehaviour {
 			Destroy (Instantiate (Resources.Load<GameObject>("Prefab/effect_sing")), 3);
 		} else {
 			yield return new WaitForSeconds(0.4f);
-			SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (5);
-			SingletonMonoBehaviour< SoundManager >.Instance.PlaySE(20);
+			SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_MISS);
+			SingletonMonoBehaviour< SoundManager >.Instance.PlaySE(SoundManager.TYPE_SE_NOGET);
 			Destroy (Instantiate (Resources.Load<GameObject>("Prefab/effect_noget")), 2);
 		}
 	}
 
 	//ボタン：プレゼントを閉じる
 	public void OnClosePresent(){
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (9);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_CLOSE);
 		// Clearing get_no makes a later share post with 0 instead of the prize character.
 		get_no = 0;
 		
@@ -243,14 +243,14 @@ public class ResultGUI : MonoBehaviour {
 
 	//ボタン：レビューに行く
 	public void OnReviewOk(){
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (10);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_BUTTON);
 		SingletonMonoBehaviour< CommonManager >.Instance.InputOk ();
 		SingletonMonoBehaviour< CommonManager >.Instance.Review();
 	}
 
 	//ボタン：レビューしない
 	public void OnReviewNG(){
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (9);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_CLOSE);
 		SingletonMonoBehaviour< CommonManager >.Instance.InputOk ();
 		// Saving REVIEW as 1 stops the prompt from being shown again; the later choice leaves it
 		// at 0.
@@ -259,7 +259,7 @@ public class ResultGUI : MonoBehaviour {
 
 	//ボタン：あとでレビュー
 	public void OnReviewLater(){
-		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (9);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_CLOSE);
 		SingletonMonoBehaviour< CommonManager >.Instance.InputOk ();
 	}
 
@@ -307,9 +307,9 @@ public class ResultGUI : MonoBehaviour {
 			iTween.ValueTo(gameObject, iTween.Hash("from", best, "to", score, "time", 0.5f, "delay", 1f, "onUpdate", "UpdateBest"));
 			
 			SingletonMonoBehaviour< DataBaseManager >.Instance.setData("BEST", score);
-			SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(7, 0);
+			SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(SoundManager.TYPE_VOICE_BEST, 0);
 		} else {
-			SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(6, 0);
+			SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(SoundManager.TYPE_VOICE_RESULT, 0);
 		}
 		
 		text_score = GameObject.Find ("TextScore").GetComponent<Text> ();
@@ -417,7 +417,7 @@ public class ResultGUI : MonoBehaviour {
 		StartCoroutine (LevelUp(is_best, play_count));
 
 		//BGM
-		SingletonMonoBehaviour< SoundManager >.Instance.PlayBGM (3);
+		SingletonMonoBehaviour< SoundManager >.Instance.PlayBGM (SoundManager.TYPE_BGM_RESULT);
 	}
 
 	/// <summary>
@@ -481,7 +481,7 @@ public class ResultGUI : MonoBehaviour {
 					}
 					
 					SingletonMonoBehaviour< CommonManager >.Instance.Jump (image_chara);
-					SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (6);
+					SingletonMonoBehaviour< SoundManager >.Instance.PlaySE (SoundManager.TYPE_SE_GET);
 					Destroy (Instantiate (Resources.Load<GameObject> ("Prefab/effect_sing"), new Vector2 (image_chara.transform.position.x, image_chara.transform.position.y + 0.5f), Quaternion.identity), 3);
 				}
 			}
