@@ -313,7 +313,7 @@ public class CollectGUI : MonoBehaviour {
 		text_level.text = "Lv." + ((int)level).ToString();
 		
 		// ゲージのサイズ(バー).
-		if(level == 10) {
+		if(level == CommonManager.MAX_LEVEL) {
 			// 最大.
 			SingletonMonoBehaviour<CommonManager>.Instance.setBarPercent(transform_bar, 470, 1.0f);
 		} else {

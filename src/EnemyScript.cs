@@ -25,24 +25,24 @@ public class EnemyScript : MonoBehaviour
 		switch(val)
 		{
 		//ぐーで攻撃
-		case 0: if ((CommonManager.Instance.getWinType() == 0 && type == 1) ||
-					(CommonManager.Instance.getWinType() == 2 && type == 2) ||
-					(CommonManager.Instance.getWinType() == 1 && type == 0)	||	
-					type >= 3) { result = true; }
+		case CommonManager.GU: if ((CommonManager.Instance.getWinType() == CommonManager.WIN && type == CommonManager.TYOKI) ||
+					(CommonManager.Instance.getWinType() == CommonManager.LOSE && type == CommonManager.PA) ||
+					(CommonManager.Instance.getWinType() == CommonManager.DRAW && type == CommonManager.GU)	||	
+					type >= CommonManager.OMIKUJI) { result = true; }
 				break;
 
 		//きってで攻撃
-		case 1: if ((CommonManager.Instance.getWinType() == 0 && type == 2) ||
-					(CommonManager.Instance.getWinType() == 2 && type == 0) ||
-					(CommonManager.Instance.getWinType() == 1 && type == 1)||
-					type >= 3) { result = true; }
+		case CommonManager.TYOKI: if ((CommonManager.Instance.getWinType() == CommonManager.WIN && type == CommonManager.PA) ||
+					(CommonManager.Instance.getWinType() == CommonManager.LOSE && type == CommonManager.GU) ||
+					(CommonManager.Instance.getWinType() == CommonManager.DRAW && type == CommonManager.TYOKI)||
+					type >= CommonManager.OMIKUJI) { result = true; }
 				break;
 
 		//ぱーで攻撃
-		case 2: if ((CommonManager.Instance.getWinType() == 0 && type == 0) ||
-					(CommonManager.Instance.getWinType() == 2 && type == 1) ||
-					(CommonManager.Instance.getWinType() == 1 && type == 2)	||
-					type >= 3) { result = true; }
+		case CommonManager.PA: if ((CommonManager.Instance.getWinType() == CommonManager.WIN && type == CommonManager.GU) ||
+					(CommonManager.Instance.getWinType() == CommonManager.LOSE && type == CommonManager.TYOKI) ||
+					(CommonManager.Instance.getWinType() == CommonManager.DRAW && type == CommonManager.PA)	||
+					type >= CommonManager.OMIKUJI) { result = true; }
 				break;
 		}
 
@@ -67,19 +67,19 @@ public class EnemyScript : MonoBehaviour
 		switch(val)
 		{
 			// The sound plays for every type, but only hand enemies fly off or are cut.
-			case 0:
+			case CommonManager.GU:
 				//グー
-				if(type < 3){ CommonManager.Instance.MoveToXY(this.gameObject, 700f, 650f, 0.7f, 0f); }
+				if(type < CommonManager.OMIKUJI){ CommonManager.Instance.MoveToXY(this.gameObject, 700f, 650f, 0.7f, 0f); }
 				SoundManager.Instance.PlaySE(SoundManager.TYPE_SE_GU);
 				break;
-			case 1:
+			case CommonManager.TYOKI:
 				//きって
-				if(type < 3){ CommonManager.Instance.MoveCut(this.gameObject); }
+				if(type < CommonManager.OMIKUJI){ CommonManager.Instance.MoveCut(this.gameObject); }
 				SoundManager.Instance.PlaySE(SoundManager.TYPE_SE_TYOKI);
 				break;
-			case 2:
+			case CommonManager.PA:
 				//パー
-				if(type < 3){ CommonManager.Instance.MoveToXY(this.gameObject, -700f, 650f, 0.7f, 0f); }
+				if(type < CommonManager.OMIKUJI){ CommonManager.Instance.MoveToXY(this.gameObject, -700f, 650f, 0.7f, 0f); }
 				SoundManager.Instance.PlaySE(SoundManager.TYPE_SE_PA);
 				break;
 		}
@@ -87,7 +87,7 @@ public class EnemyScript : MonoBehaviour
 		//類似じゃんけん終わり
 		switch(type)
 		{
-			case 3://おみくじ
+			case CommonManager.OMIKUJI://おみくじ
 				// The result is -1 for an omikuji, the character level for a character, and 0 for
 				// a hand.
 				result = -1;
@@ -95,7 +95,7 @@ public class EnemyScript : MonoBehaviour
 				CommonManager.Instance.ScaleTo(this.gameObject, 1f, 0.5f, 0f);
 				CommonManager.Instance.MoveToXY(this.gameObject, -450f, 600f, 0.2f, 0f);
 				break;
-			case 4://キャラ
+			case CommonManager.CHARA://キャラ
 				result = level;
 				CommonManager.Instance.ScaleButton(this.gameObject);
 				break;

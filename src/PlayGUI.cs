@@ -129,15 +129,15 @@ public class PlayGUI : MonoBehaviour
 
             switch(type)
             {
-            case 0:
+            case CommonManager.WIN:
                 text_mode.text = "勝って";
                 SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_WIN);
                 break;
-            case 1:
+            case CommonManager.DRAW:
                 text_mode.text = "あいこ";
                 SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_DRAW);
                 break;
-            case 2:
+            case CommonManager.LOSE:
                 text_mode.text = "負けて";
                 SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_LOSE);
                 break;
@@ -169,7 +169,7 @@ public class PlayGUI : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.StopBGM();
 
         game_type = eGameType.TYPE_READY;
-        SingletonMonoBehaviour<CommonManager>.Instance.setWinType(0);
+        SingletonMonoBehaviour<CommonManager>.Instance.setWinType(CommonManager.WIN);
         count = 0;
         stage = 0;
 
@@ -248,9 +248,9 @@ public class PlayGUI : MonoBehaviour
         float level_val = SingletonMonoBehaviour<CommonManager>.Instance.getLevel(exp);
         level = (int)level_val;
 
-        // From level MAX_COUNT up the bar is shown full. Below that, the fractional part of the
+        // From MAX_LEVEL up the bar is shown full. Below that, the fractional part of the
         // level sets the fill, for example 3.4 gives 40%.
-        if (level >= MAX_COUNT)
+        if (level >= CommonManager.MAX_LEVEL)
         {
             SingletonMonoBehaviour<CommonManager>.Instance.setBarPercent(transform_exp, 220, 1.0f);
         }
@@ -281,7 +281,7 @@ public class PlayGUI : MonoBehaviour
         float level_val = SingletonMonoBehaviour<CommonManager>.Instance.getLevel(exp);
 
         // No experience is gained at level 10 or above.
-        if(level_val >= 10)
+        if(level_val >= CommonManager.MAX_LEVEL)
             return;
 
         exp += 1;
@@ -310,7 +310,7 @@ public class PlayGUI : MonoBehaviour
             SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/effect_levelup", new Vector2(image_chara.transform.position.x,image_chara.transform.position.y + 0.5f),1.2f);
         }
 
-        if (level_new >= 10)
+        if (level_new >= CommonManager.MAX_LEVEL)
         {
             SingletonMonoBehaviour<CommonManager>.Instance.setBarPercent(transform_exp, 220, 1.0f);
         }
@@ -361,14 +361,14 @@ public class PlayGUI : MonoBehaviour
         // 4 may appear, with odds based on getCharaCount.
         if(present < MAX_COUNT && SingletonMonoBehaviour<CommonManager>.Instance.GetRandom(1, 1 + present))
         {
-            create_type = 3;
+            create_type = CommonManager.OMIKUJI;
             // Range over ints excludes the upper bound, so the index is 0..9 and always lands on
             // one of the ten spawned enemies.
             create_idx = UnityEngine.Random.Range(0,MAX_COUNT);
         }
         else if(SingletonMonoBehaviour<CommonManager>.Instance.getCharaCount() > 0 && SingletonMonoBehaviour<CommonManager>.Instance.GetRandom(SingletonMonoBehaviour<CommonManager>.Instance.getCharaCount() + 63, 189))
         {
-            create_type = 4;
+            create_type = CommonManager.CHARA;
             create_idx = UnityEngine.Random.Range(0,MAX_COUNT);
         }
 
@@ -552,21 +552,21 @@ public class PlayGUI : MonoBehaviour
 
         switch (val)
         {
-        case 0:
+        case CommonManager.GU:
             ins.GetComponent<UnityEngine.UI.Image>().sprite = sprite_gu;
             SingletonMonoBehaviour<CommonManager>.Instance.SetXY(ins,image_gu.transform.localPosition.x,image_gu.transform.localPosition.y);
             SingletonMonoBehaviour<CommonManager>.Instance.MoveToXY(ins, -100, -150, 0.2f);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(image_gu,0.8f,1f,0.15f);
             break;
 
-        case 1:
+        case CommonManager.TYOKI:
             ins.GetComponent<UnityEngine.UI.Image>().sprite = sprite_tyoki;
             SingletonMonoBehaviour<CommonManager>.Instance.SetXY(ins,image_tyoki.transform.localPosition.x,image_tyoki.transform.localPosition.y);
             SingletonMonoBehaviour<CommonManager>.Instance.MoveToY(ins, -150, 0.2f);
             SingletonMonoBehaviour<CommonManager>.Instance.ScaleFromTo(image_tyoki,0.8f,1f,0.15f);
             break;
 
-        case 2:
+        case CommonManager.PA:
             ins.GetComponent<UnityEngine.UI.Image>().sprite = sprite_pa;
             SingletonMonoBehaviour<CommonManager>.Instance.SetXY(ins,image_pa.transform.localPosition.x,image_pa.transform.localPosition.y);
             SingletonMonoBehaviour<CommonManager>.Instance.MoveToXY(ins, 100, -150, 0.2f);
@@ -594,13 +594,13 @@ public class PlayGUI : MonoBehaviour
 
             switch (val)
             {
-            case 0:
+            case CommonManager.GU:
                 SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/effect_gu", effect_pos, 2.0f);
                 score_x = UnityEngine.Random.Range(-240, -160);
                 score_y = UnityEngine.Random.Range(-150, -60);
                 break;
 
-            case 1:
+            case CommonManager.TYOKI:
                 SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/effect_tyoki", effect_pos, 2.0f);
                 score_x = Random.Range(-240, -160);
 
@@ -612,7 +612,7 @@ public class PlayGUI : MonoBehaviour
                 score_y = UnityEngine.Random.Range(-200, -170);
                 break;
 
-            case 2:
+            case CommonManager.PA:
                 SingletonMonoBehaviour<CommonManager>.Instance.GetPrefab("Prefab/effect_pa", effect_pos, 2.0f);
                 score_x = Random.Range(160, 240);
                 score_y = UnityEngine.Random.Range(-150, 60);
@@ -657,19 +657,19 @@ public class PlayGUI : MonoBehaviour
 
                 switch(win_type)
                 {
-                case 0:
+                case CommonManager.WIN:
                     image_mode.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/comment_win");
                     text_mode.text = "勝って";
                     text_mode.color = new Color(0.8f, 0.4f, 0.4f);
                     SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_WIN);
                     break;
-                case 1:
+                case CommonManager.DRAW:
                     image_mode.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/comment_draw");
                     text_mode.text = "あいこ";
                     text_mode.color = new Color(0.7f, 0.7f, 0f);
                     SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_DRAW);
                     break;
-                case 2:
+                case CommonManager.LOSE:
                     image_mode.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("Image/comment_lose");
                     text_mode.text = "負けて";
                     text_mode.color = new Color(0.3f, 0.6f, 0.3f);
@@ -953,17 +953,17 @@ public class PlayGUI : MonoBehaviour
                 else
                 if(col.tag == "Gu")
                 {
-                    Janken(0);
+                    Janken(CommonManager.GU);
                 }
                 else
                 if(col.tag == "Tyoki")
                 {
-                    Janken(1);
+                    Janken(CommonManager.TYOKI);
                 }
                 else
                 if(col.tag == "Pa")
                 {
-                    Janken(2);
+                    Janken(CommonManager.PA);
                 }
                 else
                 if(col.tag == "Player")

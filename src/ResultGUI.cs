@@ -187,7 +187,7 @@ public class ResultGUI : MonoBehaviour {
 			// gain one level up to a cap of 10, and at 10 nothing is written.
 			if (chara_level == -1){
 				SingletonMonoBehaviour< DataBaseManager >.Instance.insertChara (get_no);
-			} else if (chara_level < 10){
+			} else if (chara_level < CommonManager.MAX_LEVEL){
 				SingletonMonoBehaviour< DataBaseManager >.Instance.setCharaLevel (get_no, (int)(chara_level + 1));
 			}
 
@@ -208,7 +208,7 @@ public class ResultGUI : MonoBehaviour {
 				} else {
 					SingletonMonoBehaviour< SoundManager >.Instance.PlayVoice(SoundManager.TYPE_VOICE_CHARA_GET, 0.3f);
 				}
-			} else if (chara_level < 10){
+			} else if (chara_level < CommonManager.MAX_LEVEL){
 				chara_level++;
 				text_new.color = new Color(0.6f, 0.6f, 1);
 				text_new.text = "Lv." + ((int)chara_level).ToString();
@@ -428,7 +428,7 @@ public class ResultGUI : MonoBehaviour {
 		int exp = SingletonMonoBehaviour< DataBaseManager >.Instance.getCharaExp (chara_no);
 		float f_level = SingletonMonoBehaviour< CommonManager >.Instance.getLevel (exp);
 		int level = (int)f_level;
-		if (level >= 10) {
+		if (level >= CommonManager.MAX_LEVEL) {
 			SingletonMonoBehaviour< CommonManager >.Instance.setBarPercent (transform_exp, 220, 1);
 		} else {
 			SingletonMonoBehaviour< CommonManager >.Instance.setBarPercent (transform_exp, 220, f_level - level);

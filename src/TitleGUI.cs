@@ -379,7 +379,7 @@ public class TitleGUI : MonoBehaviour {
             SingletonMonoBehaviour<DataBaseManager>.Instance.insertChara(get_no);
 
         }
-        else if (level < 10)
+        else if (level < CommonManager.MAX_LEVEL)
         {
             SingletonMonoBehaviour<DataBaseManager>.Instance.setCharaLevel(get_no, (int)(level + 1));
         }
@@ -410,7 +410,7 @@ public class TitleGUI : MonoBehaviour {
                 SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_CHARA_GET, 0.3f);
             }
         }
-        else if (level < 10)
+        else if (level < CommonManager.MAX_LEVEL)
         {
         
             level++;
