@@ -400,7 +400,7 @@ public class TitleGUI : MonoBehaviour {
         {
             text_new.text = "NEW!";
             SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(SoundManager.TYPE_SE_GET_NEW);
-            // A new character numbered 62 or above gets the GET4 voice; all others get GET3.
+            // A new character numbered 62 or above gets the GEKIRARE_GET voice; all others get CHARA_GET.
             if (62 <= get_no)
             {
                 SingletonMonoBehaviour<SoundManager>.Instance.PlayVoice(SoundManager.TYPE_VOICE_GEKIRARE_GET, 0.3f);
